@@ -1,0 +1,7 @@
+namespace ImportOpticScore
+{
+   internal interface IImportView
+    {
+        void AnzeigeUpdate(UpdateImportAnzeigeObjekt e);
+    }
+}
