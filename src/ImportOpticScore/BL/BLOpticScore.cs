@@ -112,6 +112,7 @@ namespace ImportOpticScore
                     sTrennzeichenVorNachname = ", ";
                 }
 
+                UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
                 foreach (EntitySchuetze schuetze in importSchuetzen)
                 {
                     if ((from schuetzenRow in dtSchuetzen.Select("AusweisNr = '" + schuetze.AusweisNr + "'") select schuetzenRow).ToList().Count == 0)
@@ -267,7 +268,6 @@ namespace ImportOpticScore
                         DataAccess.SaveSchuetze(dsSchuetzen, dtSchuetzen, wmShotSchuetze);
                     }
 
-                    UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
                     updateObj.Name = "Import Schützen";
                     updateObj.Description = importSchuetzen[updateObj.Position].Nachname + ", " + importSchuetzen[updateObj.Position].Vorname;
                     updateObj.MinPosition = 0;
