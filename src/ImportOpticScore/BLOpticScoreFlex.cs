@@ -455,14 +455,16 @@ namespace ImportOpticScore
                                         iZaehler += 1;
                                         schussSerie.Datum = oOptShot.datetime;
                                         schussSerie.WTyp = oOptShot.disktyp.ToUpper();
-                                        if (Convert.ToInt16(dtDisziplinZeile["Ringzentel"]) == 0)
+                                        //Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
+                                        bool bZehntelWertung = Convert.ToInt16(dtDisziplinZeile["Ring05Zehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["Ring0xZehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["RingXXZehntel"]) != 0;
+                                        if (!bZehntelWertung && Convert.ToInt16(dtDisziplinZeile["Ringzentel"]) == 0)
                                         {
                                             schussSerie.Ergebnis += oOptShot.full;
                                             dCountSerie += oOptShot.full;
                                             lastScore = oOptShot.full;
                                         }
 
-                                        if (Convert.ToInt16(dtDisziplinZeile["Ringzentel"]) != 0)
+                                        if (!bZehntelWertung && Convert.ToInt16(dtDisziplinZeile["Ringzentel"]) != 0)
                                         {
                                             schussSerie.Ergebnis += oOptShot.dec;
                                             dCountSerie += oOptShot.dec;
@@ -472,15 +474,15 @@ namespace ImportOpticScore
                                         if (Convert.ToInt16(dtDisziplinZeile["Ring05Zehntel"]) != 0)
                                         {
                                             double dWert = 0;
-                                            double dValue = Math.Abs(Math.Round(oOptShot.dec));
+                                            double dValue = Math.Abs(oOptShot.dec);
                                             Int64 iRingWert = (Int64)dValue;
                                             if ((dValue - iRingWert) > 0.5)
                                             {
-                                                dWert = dValue + 0.5;
+                                                dWert = iRingWert + 0.5;
                                             }
                                             else
                                             {
-                                                dWert = dValue;
+                                                dWert = iRingWert;
                                             }
                                             schussSerie.Ergebnis += dWert;
                                             dCountSerie += dWert;
@@ -489,9 +491,9 @@ namespace ImportOpticScore
 
                                         if (Convert.ToInt16(dtDisziplinZeile["Ring0xZehntel"]) != 0)
                                         {
-                                            double dValue = Math.Abs(Math.Round(oOptShot.dec));
+                                            double dValue = Math.Abs(oOptShot.dec);
                                             Int64 iRingWert = (Int64)dValue;
-                                            double dZehner = dValue - iRingWert;
+                                            double dZehner = Math.Round(dValue - iRingWert, 1);
                                             schussSerie.Ergebnis += dZehner * 10;
                                             dCountSerie += dZehner * 10;
                                             lastScore = dZehner * 10;
@@ -500,9 +502,9 @@ namespace ImportOpticScore
 
                                         if (Convert.ToInt16(dtDisziplinZeile["RingXXZehntel"]) != 0)
                                         {
-                                            double dValue = Math.Abs(Math.Round(oOptShot.dec));
+                                            double dValue = Math.Abs(oOptShot.dec);
                                             Int64 iRingWert = (Int64)dValue;
-                                            double dZehner = dValue - iRingWert;
+                                            double dZehner = Math.Round(dValue - iRingWert, 1);
                                             schussSerie.Ergebnis += iRingWert + dZehner * 10;
                                             dCountSerie += iRingWert + dZehner * 10;
                                             lastScore = iRingWert + dZehner * 10;

@@ -84,6 +84,34 @@ namespace ImportOpticScore.Tests
             }
         }
 
+        [Theory]
+        [InlineData("Ring05Zehntel", false, "9,5|9|", 18.5)]
+        [InlineData("Ring05Zehntel", true, "9,5|9|", 18.5)]
+        [InlineData("Ring0xZehntel", false, "7|3|", 10.0)]
+        [InlineData("Ring0xZehntel", true, "7|3|", 10.0)]
+        [InlineData("RingXXZehntel", false, "16|12|", 28.0)]
+        [InlineData("RingXXZehntel", true, "16|12|", 28.0)]
+        public void Zehntelwertung_ErsetztDieRingeDerSerie(string wertung, bool flex, string einzelfolge, double ergebnis)
+        {
+            using (Wettkampf wettkampf = new Wettkampf())
+            {
+                wettkampf.Aendern("Disziplin", disziplin =>
+                {
+                    if ((int)disziplin["ID"] == 1) disziplin[wertung] = (short)-1;
+                });
+                wettkampf.Schuetze("11", "Anna", "Huber", "SV Tell Musterdorf", "1001");
+                wettkampf.Schuss("11", 9.7, 60.0);
+                wettkampf.Schuss("11", 9.3, 90.0);
+
+                wettkampf.Importieren("btnErgebnisseImportieren", flex: flex);
+
+                // 9,7 und 9,3: halbe Ringe 9,5 und 9, nur die Zehntel 7 und 3, Ring und Zehntel 9 + 7 und 9 + 3
+                DataRow serie = Assert.Single(wettkampf.Tabelle("SchussSerien"));
+                Assert.Equal(einzelfolge, serie["Einzelfolge"]);
+                Assert.Equal(ergebnis, (double)serie["Ergebnis"], 6);
+            }
+        }
+
         [Fact]
         public void DSBTeilergrenze_BegrenztDenBestenTeiler()
         {

@@ -488,13 +488,15 @@ namespace ImportOpticScore
                                         anzSchussSerie = anzSchussSerie + 1;
                                         serie.Datum = shot.datetime;
                                         serie.WTyp = shot.disktyp.ToUpper();
-                                        if (Convert.ToInt16(wmShotDisziplin["Ringzentel"]) == 0)
+                                        // Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
+                                        bool bZehntelWertung = Convert.ToInt16(wmShotDisziplin["Ring05Zehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["Ring0xZehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["RingXXZehntel"]) != 0;
+                                        if (!bZehntelWertung && Convert.ToInt16(wmShotDisziplin["Ringzentel"]) == 0)
                                         {
                                             serie.Ergebnis = serie.Ergebnis + shot.full;
                                             temp = temp + shot.full;
                                             dblSerieErgebnis = shot.full;
                                         }
-                                        if (Convert.ToInt16(wmShotDisziplin["Ringzentel"]) != 0)
+                                        if (!bZehntelWertung && Convert.ToInt16(wmShotDisziplin["Ringzentel"]) != 0)
                                         {
                                             serie.Ergebnis = serie.Ergebnis + shot.dec;
                                             temp = temp + shot.dec;
@@ -503,15 +505,15 @@ namespace ImportOpticScore
                                         if (Convert.ToInt16(wmShotDisziplin["Ring05Zehntel"]) != 0)
                                         {
                                             double dblZehntel = 0.0;
-                                            double dblZehntelgetrennt = Math.Abs(Math.Round(shot.dec));
+                                            double dblZehntelgetrennt = Math.Abs(shot.dec);
                                             long i64Zehnteltrennt = (long)dblZehntelgetrennt;
                                             if (dblZehntelgetrennt - i64Zehnteltrennt > 0.5)
                                             {
-                                                dblZehntel = dblZehntelgetrennt + 0.5;
+                                                dblZehntel = i64Zehnteltrennt + 0.5;
                                             }
                                             else
                                             {
-                                                dblZehntel = dblZehntelgetrennt;
+                                                dblZehntel = i64Zehnteltrennt;
                                             }
                                             serie.Ergebnis = (serie.Ergebnis + dblZehntel);
                                             temp = temp + dblZehntel;
@@ -519,9 +521,9 @@ namespace ImportOpticScore
                                         }
                                         if (Convert.ToInt16(wmShotDisziplin["Ring0xZehntel"]) != 0)
                                         {
-                                            double dblZehntelgetrennt = Math.Abs(Math.Round(shot.dec));
+                                            double dblZehntelgetrennt = Math.Abs(shot.dec);
                                             long i64Zehnteltrennt = (long)dblZehntelgetrennt;
-                                            double dblZehntel = dblZehntelgetrennt - i64Zehnteltrennt;
+                                            double dblZehntel = Math.Round(dblZehntelgetrennt - i64Zehnteltrennt, 1);
                                             serie.Ergebnis = (serie.Ergebnis + dblZehntel * 10);
                                             temp = temp + dblZehntel * 10;
                                             dblSerieErgebnis = dblZehntel * 10;
@@ -529,9 +531,9 @@ namespace ImportOpticScore
 
                                         if (Convert.ToInt16(wmShotDisziplin["RingXXZehntel"]) != 0)
                                         {
-                                            double dblZehntelgetrennt = Math.Abs(Math.Round(shot.dec));
+                                            double dblZehntelgetrennt = Math.Abs(shot.dec);
                                             long i64Zehnteltrennt = (long)dblZehntelgetrennt;
-                                            double dblZehntel = dblZehntelgetrennt - i64Zehnteltrennt;
+                                            double dblZehntel = Math.Round(dblZehntelgetrennt - i64Zehnteltrennt, 1);
                                             serie.Ergebnis = (serie.Ergebnis + (i64Zehnteltrennt + dblZehntel * 10));
                                             temp = temp + (i64Zehnteltrennt + dblZehntel * 10);
                                             dblSerieErgebnis = i64Zehnteltrennt + dblZehntel * 10;
