@@ -86,7 +86,7 @@ namespace ImportOpticScore
             dr["SPOWertung"] = "";
             dr["Anz10er9erWertung"] = "";
             dr["LetzterEinzelschussWertung"] =serie.LetzterEinzelschussWertung;
-            dr["LetzterEinzelschussWertung"] = serie.Innen10erWertung;
+            dr["Innen10erWertung"] = serie.Innen10erWertung;
             
 
             // Tiefendaten auf null setzen, weil ja neue Serie

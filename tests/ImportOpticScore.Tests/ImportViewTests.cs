@@ -73,6 +73,7 @@ namespace ImportOpticScore.Tests
                 Assert.Equal("10|9|10|9|10|9|10|9|10|9|-", serien[0]["Einzelfolge"]);
                 Assert.Equal("45|120,5|30,2|80|60,7|150,3|12,4|95,1|50|110|", serien[0]["EinzelfolgeTeiler"]);
                 Assert.Equal("10|", serien[1]["Einzelfolge"]);
+                Assert.Equal("", serien[0]["Innen10erWertung"]);
                 Assert.Equal(new[] { "1", "1", "5", "1" }, new[] { serien[0]["Startnummer"], serien[0]["MannID"], serien[0]["KlassenID"], serien[0]["DisziID"] }.Select(w => w.ToString()));
 
                 DataRow[] teilerZeilen = wettkampf.Tabelle("Schuss", "Art = 'T'");
