@@ -403,6 +403,8 @@ namespace ImportOpticScore
                         {
                             dMaxWert = Convert.ToDouble(dtDisziplinZeile["dblMaxWert"].ToString());
                         }
+                        //Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
+                        bool bZehntelWertung = Convert.ToInt16(dtDisziplinZeile["Ring05Zehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["Ring0xZehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["RingXXZehntel"]) != 0;
 
                         List<DataRow> verwendeteShooters = new List<DataRow>();
                         foreach (DataRow dbSchuetze in dbSchuetzen.Rows)
@@ -455,8 +457,6 @@ namespace ImportOpticScore
                                         iZaehler += 1;
                                         schussSerie.Datum = oOptShot.datetime;
                                         schussSerie.WTyp = oOptShot.disktyp.ToUpper();
-                                        //Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
-                                        bool bZehntelWertung = Convert.ToInt16(dtDisziplinZeile["Ring05Zehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["Ring0xZehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["RingXXZehntel"]) != 0;
                                         if (!bZehntelWertung && Convert.ToInt16(dtDisziplinZeile["Ringzentel"]) == 0)
                                         {
                                             schussSerie.Ergebnis += oOptShot.full;

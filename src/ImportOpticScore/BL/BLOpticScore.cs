@@ -427,6 +427,8 @@ namespace ImportOpticScore
                         {
                             dblMaxWertAuswertungklasse = Convert.ToDouble(wmShotDisziplin["dblMaxWert"].ToString());
                         }
+                        // Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
+                        bool bZehntelWertung = Convert.ToInt16(wmShotDisziplin["Ring05Zehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["Ring0xZehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["RingXXZehntel"]) != 0;
 
 
 
@@ -488,8 +490,6 @@ namespace ImportOpticScore
                                         anzSchussSerie = anzSchussSerie + 1;
                                         serie.Datum = shot.datetime;
                                         serie.WTyp = shot.disktyp.ToUpper();
-                                        // Eine Zehntelwertung ersetzt die ganzen oder Zehntelringe
-                                        bool bZehntelWertung = Convert.ToInt16(wmShotDisziplin["Ring05Zehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["Ring0xZehntel"]) != 0 || Convert.ToInt16(wmShotDisziplin["RingXXZehntel"]) != 0;
                                         if (!bZehntelWertung && Convert.ToInt16(wmShotDisziplin["Ringzentel"]) == 0)
                                         {
                                             serie.Ergebnis = serie.Ergebnis + shot.full;
