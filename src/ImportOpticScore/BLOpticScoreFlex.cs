@@ -443,7 +443,7 @@ namespace ImportOpticScore
                                 importAnzeigeObjekt.MaxPosition = toFind2.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
                                 importAnzeigeObjekt.PositionGesamt = positionGesamt++;
-                                importAnzeigeObjekt.Name = $"Import Serien..";
+                                importAnzeigeObjekt.Name = "Import Serien..";
 
                                 foreach (DataRow dbShotZeile in toFind2)
                                 {
@@ -615,7 +615,7 @@ namespace ImportOpticScore
                                 importAnzeigeObjekt.MinPosition = 0;
                                 importAnzeigeObjekt.MaxPosition = toFind2.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
-                                importAnzeigeObjekt.Name = $"Import Teiler...";
+                                importAnzeigeObjekt.Name = "Import Teiler...";
 
                                 foreach (DataRow dbShotZeile in toFind2)
                                 {
@@ -632,8 +632,7 @@ namespace ImportOpticScore
                                         schuss.DisziId = Convert.ToInt32(dtDisziplinZeile["ID"]);
                                         schuss.WTyp = oOptShot.disktyp;
                                         schuss.Art = "T";
-                                        double dTeiler = oOptShot.teiler;
-                                        dTeiler = TeilerNachFaktorPruefung(dtMeldeDisziplinen, dTeiler, schuss.WTyp);
+                                        double dTeiler = TeilerNachFaktorPruefung(dtMeldeDisziplinen, oOptShot.teiler, schuss.WTyp);
                                         if (dTeiler < dMaxTeiler)
                                         {
                                             schuss.Ergebnis = dTeiler;
@@ -642,8 +641,7 @@ namespace ImportOpticScore
                                             schuss.x = oOptShot.x;
                                             schuss.y = oOptShot.y;
 
-                                            string xyPos = "";
-                                            schuss.SchussXY = xyPos;
+                                            schuss.SchussXY = "";
                                             schuss.Datum = oOptShot.datetime;
 
                                             DataAccess.SaveTeiler(OleDBAdapterShot, dtShot, schuss);
@@ -693,13 +691,13 @@ namespace ImportOpticScore
                                 importAnzeigeObjekt.MinPosition = 0;
                                 importAnzeigeObjekt.MaxPosition = toFind2.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
-                                importAnzeigeObjekt.Name = $"Import DSB-Wertung...";
+                                importAnzeigeObjekt.Name = "Import DSB-Wertung...";
 
                                 foreach (DataRow dbShotZeile in toFind2)
                                 {
                                     OpticScoreShot oOptShot = new OpticScoreShot(dbShotZeile);
 
-                                    importAnzeigeObjekt.Description = $"{"Schütze: "}{dtSchuetzeZeile["Name"]?.ToString() } - {oOptShot.dec} - {oOptShot.teiler}";
+                                    importAnzeigeObjekt.Description = $"Schütze: {dtSchuetzeZeile["Name"]?.ToString() } - {oOptShot.dec} - {oOptShot.teiler}";
                                     importAnzeigeObjekt.Position++;
                                     importAnzeigeObjekt.PositionGesamt = positionGesamt++;
                                     view.AnzeigeUpdate(importAnzeigeObjekt);
@@ -868,8 +866,7 @@ namespace ImportOpticScore
             List<DataRow> foundSchuetzeZeile = dtSchuetzen.Select(suchString).ToList();
             if (foundSchuetzeZeile.Count > 0)
             {
-                DataRow dtSchuetzeZeile = foundSchuetzeZeile[0];
-                return dtSchuetzeZeile;
+                return foundSchuetzeZeile[0];
             }
 
             return dtSchuetzen.NewRow();

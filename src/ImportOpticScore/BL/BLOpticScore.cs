@@ -662,8 +662,7 @@ namespace ImportOpticScore
                                             schuss2.Art = "T";
 
                                             // Teiler für Mehrscheibenauswertung nach offizieller ESA-Regel
-                                            double teiler = shot.teiler;
-                                            teiler = TeilerNachFaktorPruefung(dtMeldeDisziplin, teiler, schuss2.WTyp);
+                                            double teiler = TeilerNachFaktorPruefung(dtMeldeDisziplin, shot.teiler, schuss2.WTyp);
                                             if (teiler < dblMaxWertAuswertungklasse)
                                             {
                                                 schuss2.Ergebnis = teiler;
@@ -671,8 +670,7 @@ namespace ImportOpticScore
                                                 schuss2.Ring = shot.full;
                                                 schuss2.x = shot.x;
                                                 schuss2.y = shot.y;
-                                                String schussXY = "";
-                                                schuss2.SchussXY = schussXY;
+                                                schuss2.SchussXY = "";
                                                 schuss2.Datum = shot.datetime;
                                                 DataAccess.SaveTeiler(dsSchuss, dtSchuss, schuss2);
                                             }
