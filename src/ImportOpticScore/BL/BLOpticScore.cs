@@ -436,14 +436,14 @@ namespace ImportOpticScore
                         List<DataRow> listShooterIDs = new List<DataRow>();
                         foreach (DataRow isagShooter in dtXMLShooter.Rows)
                         {
-                            bool bShooterIndb = false;
+                            bool bShooterBearbeitet = false;
 
                             foreach (DataRow schuetzenIDs in listShooterIDs)
                             {
                                 if (schuetzenIDs["idshooters"].ToString() == isagShooter["idshooters"].ToString())
                                 {
                                     // Schütze wurde bereits bearbeitet
-                                    bShooterIndb = true;
+                                    bShooterBearbeitet = true;
                                 }
                             }
 
@@ -453,20 +453,20 @@ namespace ImportOpticScore
                                 break;
                             }
 
-                            if (bShooterIndb == false)
+                            if (bShooterBearbeitet == false)
                             {
                                 listShooterIDs.Add(isagShooter);
 
                                 // Ermittele WM-SHOt Primärschlüssel des Schützen für die Ergebniseintragung
-                                DataRow schuetzen = GetWMShotSchuetze(isagShooter, dtSchuetzen);
+                                DataRow schuetze = GetWMShotSchuetze(isagShooter, dtSchuetzen);
 
                                 // Hole alle Schüsse des Schützen in der Serientabelle
-                                EntitySchussSerien serie = new EntitySchussSerien(schuetzen);
+                                EntitySchussSerien serie = new EntitySchussSerien(schuetze);
                                 serie.DisziID = Convert.ToInt32(wmShotDisziplin["ID"]);
                                 serie.Anz = Convert.ToInt32(wmShotDisziplin["RingSerie"]).ToString() + "er";
                                 int anzSchussSerie = 0;
                                 double dblSerieErgebnis = 0.0;
-                                double temp = 0.0;
+                                double dblFolgeSumme = 0.0;
                                 List<DataRow> listSchussFolge = (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString() + "'") select schuesse).ToList();
 
                                 // Progressbarobjekt
@@ -481,7 +481,7 @@ namespace ImportOpticScore
                                 foreach (DataRow schuss in listSchussFolge)
                                 {
                                     OpticScoreShot shot = new OpticScoreShot(schuss);
-                                    updateObj.Description = schuetzen["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
+                                    updateObj.Description = schuetze["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
                                     updateObj.Position = updateObj.Position + 1;
                                     view.AnzeigeUpdate(updateObj);
 
@@ -493,13 +493,13 @@ namespace ImportOpticScore
                                         if (!bZehntelWertung && Convert.ToInt16(wmShotDisziplin["Ringzentel"]) == 0)
                                         {
                                             serie.Ergebnis = serie.Ergebnis + shot.full;
-                                            temp = temp + shot.full;
+                                            dblFolgeSumme = dblFolgeSumme + shot.full;
                                             dblSerieErgebnis = shot.full;
                                         }
                                         if (!bZehntelWertung && Convert.ToInt16(wmShotDisziplin["Ringzentel"]) != 0)
                                         {
                                             serie.Ergebnis = serie.Ergebnis + shot.dec;
-                                            temp = temp + shot.dec;
+                                            dblFolgeSumme = dblFolgeSumme + shot.dec;
                                             dblSerieErgebnis = shot.dec;
                                         }
                                         if (Convert.ToInt16(wmShotDisziplin["Ring05Zehntel"]) != 0)
@@ -516,7 +516,7 @@ namespace ImportOpticScore
                                                 dblZehntel = i64Zehnteltrennt;
                                             }
                                             serie.Ergebnis = (serie.Ergebnis + dblZehntel);
-                                            temp = temp + dblZehntel;
+                                            dblFolgeSumme = dblFolgeSumme + dblZehntel;
                                             dblSerieErgebnis = dblZehntel;
                                         }
                                         if (Convert.ToInt16(wmShotDisziplin["Ring0xZehntel"]) != 0)
@@ -525,7 +525,7 @@ namespace ImportOpticScore
                                             long i64Zehnteltrennt = (long)dblZehntelgetrennt;
                                             double dblZehntel = Math.Round(dblZehntelgetrennt - i64Zehnteltrennt, 1);
                                             serie.Ergebnis = (serie.Ergebnis + dblZehntel * 10);
-                                            temp = temp + dblZehntel * 10;
+                                            dblFolgeSumme = dblFolgeSumme + dblZehntel * 10;
                                             dblSerieErgebnis = dblZehntel * 10;
                                         }
 
@@ -535,16 +535,16 @@ namespace ImportOpticScore
                                             long i64Zehnteltrennt = (long)dblZehntelgetrennt;
                                             double dblZehntel = Math.Round(dblZehntelgetrennt - i64Zehnteltrennt, 1);
                                             serie.Ergebnis = (serie.Ergebnis + (i64Zehnteltrennt + dblZehntel * 10));
-                                            temp = temp + (i64Zehnteltrennt + dblZehntel * 10);
+                                            dblFolgeSumme = dblFolgeSumme + (i64Zehnteltrennt + dblZehntel * 10);
                                             dblSerieErgebnis = i64Zehnteltrennt + dblZehntel * 10;
                                         }
                                         if (anzSchussSerie % 10 == 0)
                                         {
-                                            String sTemp = "00000000" + temp.ToString();
-                                            sTemp = sTemp.Substring(sTemp.Length - 8);
+                                            String sFolge = "00000000" + dblFolgeSumme.ToString();
+                                            sFolge = sFolge.Substring(sFolge.Length - 8);
 
-                                            serie.Folge = serie.Folge + sTemp;
-                                            temp = 0;
+                                            serie.Folge = serie.Folge + sFolge;
+                                            dblFolgeSumme = 0;
                                         }
                                         // Teiler für Mehrscheibenauswertung nach offizieller ESA-Regel
                                         double dblTeiler = TeilerNachFaktorPruefung(dtMeldeDisziplin, shot.teiler, serie.WTyp);
@@ -578,11 +578,11 @@ namespace ImportOpticScore
                                             }
 
                                             // neues Serienobjekt 
-                                            serie = new EntitySchussSerien(schuetzen);
+                                            serie = new EntitySchussSerien(schuetze);
                                             serie.DisziID = Convert.ToInt32(wmShotDisziplin["ID"]);
                                             serie.Anz = Convert.ToInt32(wmShotDisziplin["RingSerie"]).ToString() + "er";
                                             anzSchussSerie = 0;
-                                            temp = 0;
+                                            dblFolgeSumme = 0;
                                         }
                                     }
                                 }
@@ -592,11 +592,11 @@ namespace ImportOpticScore
                                     DataAccess.SaveSerie(dsSchussSerien, dtSchussSerien, serie);
 
                                     // neues Serienobjekt 
-                                    serie = new EntitySchussSerien(schuetzen);
+                                    serie = new EntitySchussSerien(schuetze);
                                     serie.DisziID = Convert.ToInt32(wmShotDisziplin["ID"]);
                                     serie.Anz = Convert.ToInt32(wmShotDisziplin["RingSerie"]).ToString() + "er";
                                     anzSchussSerie = 0;
-                                    temp = 0;
+                                    dblFolgeSumme = 0;
                                 }
                             }
                         }
@@ -616,24 +616,24 @@ namespace ImportOpticScore
                         List<DataRow> listShooterIDs = new List<DataRow>();
                         foreach (DataRow isagShooter in dtXMLShooter.Rows)
                         {
-                            bool bShooterIndb = false;
+                            bool bShooterBearbeitet = false;
 
                             foreach (DataRow schuetzenIDs in listShooterIDs)
                             {
                                 if (schuetzenIDs["idshooters"].ToString() == isagShooter["idshooters"].ToString())
                                 {
                                     // Schütze wurde bereits bearbeitet
-                                    bShooterIndb = true;
+                                    bShooterBearbeitet = true;
                                 }
                             }
                             {
-                                DataRow schuetzen = GetWMShotSchuetze(isagShooter, dtSchuetzen);
+                                DataRow schuetze = GetWMShotSchuetze(isagShooter, dtSchuetzen);
                                 if (bDemoVersion & listShooterIDs.Count >= 7)
                                 {
                                     // Demoversion beendet importieren
                                     break;
                                 }
-                                if (bShooterIndb == false)
+                                if (bShooterBearbeitet == false)
                                 {
                                     listShooterIDs.Add(isagShooter);
 
@@ -650,29 +650,29 @@ namespace ImportOpticScore
                                     foreach (DataRow schuss in listSchussFolge)
                                     {
                                         OpticScoreShot shot = new OpticScoreShot(schuss);
-                                        updateObj.Description = schuetzen["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
+                                        updateObj.Description = schuetze["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
                                         updateObj.Position = updateObj.Position + 1;
                                         view.AnzeigeUpdate(updateObj);
 
-                                        EntitySchuss schuss2 = new EntitySchuss(schuetzen);
+                                        EntitySchuss wmShotSchuss = new EntitySchuss(schuetze);
                                         if (alleSchuss == true || shot.ishot == true && shot.isvalid == true)
                                         {
-                                            schuss2.DisziId = Convert.ToInt32(wmShotDisziplin["ID"]);
-                                            schuss2.WTyp = shot.disktyp;
-                                            schuss2.Art = "T";
+                                            wmShotSchuss.DisziId = Convert.ToInt32(wmShotDisziplin["ID"]);
+                                            wmShotSchuss.WTyp = shot.disktyp;
+                                            wmShotSchuss.Art = "T";
 
                                             // Teiler für Mehrscheibenauswertung nach offizieller ESA-Regel
-                                            double teiler = TeilerNachFaktorPruefung(dtMeldeDisziplin, shot.teiler, schuss2.WTyp);
+                                            double teiler = TeilerNachFaktorPruefung(dtMeldeDisziplin, shot.teiler, wmShotSchuss.WTyp);
                                             if (teiler < dblMaxWertAuswertungklasse)
                                             {
-                                                schuss2.Ergebnis = teiler;
-                                                schuss2.OriginalErgebnis = teiler;
-                                                schuss2.Ring = shot.full;
-                                                schuss2.x = shot.x;
-                                                schuss2.y = shot.y;
-                                                schuss2.SchussXY = "";
-                                                schuss2.Datum = shot.datetime;
-                                                DataAccess.SaveTeiler(dsSchuss, dtSchuss, schuss2);
+                                                wmShotSchuss.Ergebnis = teiler;
+                                                wmShotSchuss.OriginalErgebnis = teiler;
+                                                wmShotSchuss.Ring = shot.full;
+                                                wmShotSchuss.x = shot.x;
+                                                wmShotSchuss.y = shot.y;
+                                                wmShotSchuss.SchussXY = "";
+                                                wmShotSchuss.Datum = shot.datetime;
+                                                DataAccess.SaveTeiler(dsSchuss, dtSchuss, wmShotSchuss);
                                             }
                                         }
                                     }
@@ -695,24 +695,24 @@ namespace ImportOpticScore
                         List<DataRow> listShooterIDs = new List<DataRow>();
                         foreach (DataRow isagShooter in dtXMLShooter.Rows)
                         {
-                            bool bShooterIndb = false;
+                            bool bShooterBearbeitet = false;
 
                             foreach (DataRow schuetzenIDs in listShooterIDs)
                             {
                                 if (schuetzenIDs["idshooters"].ToString() == isagShooter["idshooters"].ToString())
                                 {
                                     // Schütze wurde bereits bearbeitet
-                                    bShooterIndb = true;
+                                    bShooterBearbeitet = true;
                                 }
                             }
 
-                            if (bShooterIndb == false)
+                            if (bShooterBearbeitet == false)
                             {
                                 listShooterIDs.Add(isagShooter);
-                                DataRow schuetzen = GetWMShotSchuetze(isagShooter, dtSchuetzen);
-                                EntitySchuss schuss2 = new EntitySchuss(schuetzen);
-                                schuss2.DisziId = Convert.ToInt32(wmShotDisziplin["ID"]);
-                                schuss2.Art = "RT";
+                                DataRow schuetze = GetWMShotSchuetze(isagShooter, dtSchuetzen);
+                                EntitySchuss wmShotSchuss = new EntitySchuss(schuetze);
+                                wmShotSchuss.DisziId = Convert.ToInt32(wmShotDisziplin["ID"]);
+                                wmShotSchuss.Art = "RT";
 
                                 int anzSchussSerie = 0;
                                 double dblRingGesamt = 0;
@@ -731,15 +731,15 @@ namespace ImportOpticScore
                                 foreach (DataRow schuss in listSchussFolge)
                                 {
                                     OpticScoreShot shot = new OpticScoreShot(schuss);
-                                    updateObj.Description = schuetzen["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
+                                    updateObj.Description = schuetze["Name"].ToString() + " - " + shot.dec.ToString() + " - " + shot.teiler.ToString();
                                     updateObj.Position = updateObj.Position + 1;
                                     view.AnzeigeUpdate(updateObj);
 
                                     if (alleSchuss == true || shot.ishot == true && shot.isvalid == true)
                                     {
                                         anzSchussSerie = anzSchussSerie + 1;
-                                        schuss2.Datum = shot.datetime;
-                                        schuss2.WTyp = shot.disktyp.ToUpper();
+                                        wmShotSchuss.Datum = shot.datetime;
+                                        wmShotSchuss.WTyp = shot.disktyp.ToUpper();
                                         if (Convert.ToInt16(wmShotDisziplin["Ringzentel"]) == 0)
                                         {
                                             dblRingGesamt = dblRingGesamt + shot.full;
@@ -756,7 +756,7 @@ namespace ImportOpticScore
                                         if (anzSchussSerie == Convert.ToInt32(wmShotDisziplin["RingSerie"]))
                                         {
                                             // Teiler für Mehrscheibenauswertung nach offizieller ESA-Regel
-                                            dblTeilerMin = TeilerNachFaktorPruefung(dtMeldeDisziplin, dblTeilerMin, schuss2.WTyp);
+                                            dblTeilerMin = TeilerNachFaktorPruefung(dtMeldeDisziplin, dblTeilerMin, wmShotSchuss.WTyp);
 
                                             if (Convert.ToInt32(wmShotDisziplin["DSBTeilerGrenze"]) > 0 && Convert.ToDouble(wmShotDisziplin["DSBTeilerGrenzwert"]) < dblTeilerMin)
                                             {
@@ -764,17 +764,17 @@ namespace ImportOpticScore
                                                 dblTeilerMin = Convert.ToDouble(wmShotDisziplin["DSBTeilerGrenzwert"]);
                                             }
 
-                                            schuss2.DSBTeiler = dblTeilerMin;
-                                            schuss2.OriginalDSBTeiler = dblTeilerMin;
-                                            schuss2.DSBRinge = dblRingGesamt;
+                                            wmShotSchuss.DSBTeiler = dblTeilerMin;
+                                            wmShotSchuss.OriginalDSBTeiler = dblTeilerMin;
+                                            wmShotSchuss.DSBRinge = dblRingGesamt;
                                             
                                             double dblSerieDSB = Convert.ToDouble(wmShotDisziplin["dblMaxSerieDSB"]);
-                                            schuss2.Ergebnis = dblSerieDSB - schuss2.DSBRinge + schuss2.DSBTeiler;
-                                            schuss2.SchussXY = "";
+                                            wmShotSchuss.Ergebnis = dblSerieDSB - wmShotSchuss.DSBRinge + wmShotSchuss.DSBTeiler;
+                                            wmShotSchuss.SchussXY = "";
 
-                                            if (schuss2.Ergebnis <= dblMaxWertAuswertungklasse)
+                                            if (wmShotSchuss.Ergebnis <= dblMaxWertAuswertungklasse)
                                             {
-                                                DataAccess.SaveTeiler(dsSchuss, dtSchuss, schuss2);
+                                                DataAccess.SaveTeiler(dsSchuss, dtSchuss, wmShotSchuss);
                                             }
                                             // Werte für die neue Serie zurücksetzen
                                             anzSchussSerie = 0;
@@ -786,7 +786,7 @@ namespace ImportOpticScore
                                 if (anzSchussSerie > 0 && anzSchussSerie != Convert.ToInt32(wmShotDisziplin["RingSerie"]))
                                 {
                                     // Teiler für Mehrscheibenauswertung nach offizieller ESA-Regel
-                                    dblTeilerMin = TeilerNachFaktorPruefung(dtMeldeDisziplin, dblTeilerMin, schuss2.WTyp);
+                                    dblTeilerMin = TeilerNachFaktorPruefung(dtMeldeDisziplin, dblTeilerMin, wmShotSchuss.WTyp);
 
                                     // Serie kurz vor Abschluss, Datensatz trotzdem in die Datenbank schreiben
                                     if (Convert.ToInt32(wmShotDisziplin["DSBTeilerGrenze"]) > 0 && Convert.ToDouble(wmShotDisziplin["DSBTeilerGrenzwert"]) < dblTeilerMin)
@@ -794,13 +794,13 @@ namespace ImportOpticScore
                                         // DSB Teilergrenze gesetzt und Teiler muss verschoben werden.
                                         dblTeilerMin = Convert.ToDouble(wmShotDisziplin["DSBTeilerGrenzwert"]);
                                     }
-                                    schuss2.DSBTeiler = dblTeilerMin;
-                                    schuss2.OriginalDSBTeiler = dblTeilerMin;
-                                    schuss2.DSBRinge = dblRingGesamt;
+                                    wmShotSchuss.DSBTeiler = dblTeilerMin;
+                                    wmShotSchuss.OriginalDSBTeiler = dblTeilerMin;
+                                    wmShotSchuss.DSBRinge = dblRingGesamt;
                                     double dblSerieDSB = Convert.ToDouble(wmShotDisziplin["dblMaxSerieDSB"]);
-                                    schuss2.Ergebnis = dblSerieDSB - schuss2.DSBRinge + schuss2.DSBTeiler;
-                                    schuss2.SchussXY = "";
-                                    DataAccess.SaveTeiler(dsSchuss, dtSchuss, schuss2);
+                                    wmShotSchuss.Ergebnis = dblSerieDSB - wmShotSchuss.DSBRinge + wmShotSchuss.DSBTeiler;
+                                    wmShotSchuss.SchussXY = "";
+                                    DataAccess.SaveTeiler(dsSchuss, dtSchuss, wmShotSchuss);
                                 }
 
                             }
