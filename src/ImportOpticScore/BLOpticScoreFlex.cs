@@ -87,17 +87,17 @@ namespace ImportOpticScore
             if (ds != null)
             {
                 List<EntitySchuetze> importSchuetzen = new List<EntitySchuetze>();
-                foreach (DataRow dbSchuetze in ds.Tables["shooter"].Rows)
+                foreach (DataRow xmlSchuetze in ds.Tables["shooter"].Rows)
                 {
                     EntitySchuetze oISASchuetze = new EntitySchuetze();
-                    oISASchuetze.Vorname = dbSchuetze["firstname"].ToString();
-                    oISASchuetze.Nachname = dbSchuetze["lastname"].ToString();
-                    oISASchuetze.Startnummer = dbSchuetze["idShooters"].ToString();
-                    oISASchuetze.DISAG_Vereinsname = dbSchuetze["clubsname"].ToString();
-                    oISASchuetze.AusweisNr = dbSchuetze["identification"].ToString();
+                    oISASchuetze.Vorname = xmlSchuetze["firstname"].ToString();
+                    oISASchuetze.Nachname = xmlSchuetze["lastname"].ToString();
+                    oISASchuetze.Startnummer = xmlSchuetze["idShooters"].ToString();
+                    oISASchuetze.DISAG_Vereinsname = xmlSchuetze["clubsname"].ToString();
+                    oISASchuetze.AusweisNr = xmlSchuetze["identification"].ToString();
                     if (string.IsNullOrEmpty(oISASchuetze.AusweisNr))
                     {
-                        oISASchuetze.AusweisNr = dbSchuetze["idShooters"].ToString();
+                        oISASchuetze.AusweisNr = xmlSchuetze["idShooters"].ToString();
                     }
 
                     if (importSchuetzen.Where(i => i.Startnummer == oISASchuetze.Startnummer).ToList().Count == 0)
@@ -147,11 +147,11 @@ namespace ImportOpticScore
                                 vereine.Rows.Add(vereinsZeile);
                                 OleDBAdapterVereine.Update(vereine);
                                 OleDBAdapterVereine = dbZugriff.WettkampfTabelle("Verein", out vereine);
-                                List<DataRow> foundVerein1 = vereine.Select("Name = '" + FilterWert(sDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
+                                List<DataRow> foundNeuerVerein = vereine.Select("Name = '" + FilterWert(sDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
 
-                                if (foundVerein1.Count > 0)
+                                if (foundNeuerVerein.Count > 0)
                                 {
-                                    lVereinsId = Convert.ToInt32(foundVerein1[0]["ID"]);
+                                    lVereinsId = Convert.ToInt32(foundNeuerVerein[0]["ID"]);
                                     bVerein = 1;
                                 }
                             }
@@ -169,10 +169,10 @@ namespace ImportOpticScore
                                 List<DataRow> foundGesamtVerein = gesamtVereine.Select("ID = " + iGesamtVereinsId.ToString()).ToList();
                                 if (foundGesamtVerein.Count > 0)
                                 {
-                                    List<DataRow> foundVerein2 = vereine.Select("Name = '" + FilterWert(foundGesamtVerein[0]["Name"]) + "'").ToList();
-                                    if (foundVerein2.Count > 0)
+                                    List<DataRow> foundVerein = vereine.Select("Name = '" + FilterWert(foundGesamtVerein[0]["Name"]) + "'").ToList();
+                                    if (foundVerein.Count > 0)
                                     {
-                                        lVereinsId = Convert.ToInt32(foundVerein2[0]["ID"]);
+                                        lVereinsId = Convert.ToInt32(foundVerein[0]["ID"]);
                                         bVerein = 1;
                                     }
                                     else
@@ -185,11 +185,11 @@ namespace ImportOpticScore
                                         vereine.Rows.Add(vereinsZeile);
                                         OleDBAdapterVereine.Update(vereine);
                                         OleDBAdapterVereine = dbZugriff.WettkampfTabelle("Verein", out vereine);
-                                        List<DataRow> foundVerein3 = vereine.Select("Name = '" + FilterWert(foundGesamtVerein[0]["Name"]) + "'").ToList();
+                                        List<DataRow> foundNeuerVerein = vereine.Select("Name = '" + FilterWert(foundGesamtVerein[0]["Name"]) + "'").ToList();
 
-                                        if (foundVerein3.Count > 0)
+                                        if (foundNeuerVerein.Count > 0)
                                         {
-                                            lVereinsId = Convert.ToInt32(foundVerein3[0]["ID"]);
+                                            lVereinsId = Convert.ToInt32(foundNeuerVerein[0]["ID"]);
                                             bVerein = 1;
                                         }
                                     }
@@ -199,11 +199,11 @@ namespace ImportOpticScore
 
                         //add new shooter to wmshot database
                         EntitySchuetze wmShotSchuetze = new EntitySchuetze();
-                        List<DataRow> foundSchuetze2 = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(sDISAGSchuetze.AusweisNr) + "'").ToList();
-                        if (foundSchuetze2.Count > 0)
+                        List<DataRow> foundGesamtSchuetze = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(sDISAGSchuetze.AusweisNr) + "'").ToList();
+                        if (foundGesamtSchuetze.Count > 0)
                         { 
                             //Schützen aus Gesamtdatenbank Schützenanlegen
-                            DataRow dbSchuetzeZeile = foundSchuetze2[0];
+                            DataRow dbSchuetzeZeile = foundGesamtSchuetze[0];
                             wmShotSchuetze.Startnummer = NeuStartnummerWettkampf(schuetzen);
                             wmShotSchuetze.Anrede = dbSchuetzeZeile["Anrede"].ToString();
                             if (keyWMShotAnzeige.GetValue("AnzeigeNachVorname") == null ||
@@ -375,14 +375,14 @@ namespace ImportOpticScore
             int positionGesamt = 0;
             if (ds != null)
             {
-                DataTable dbSchuetzen = ds.Tables["Shooter"];
-                DataTable dbShot = ds.Tables["shot"];
+                DataTable xmlSchuetzen = ds.Tables["Shooter"];
+                DataTable xmlShots = ds.Tables["shot"];
                 string kombinationName = ds.Tables["result"].Rows[0]["name"].ToString();
                 int iKombinationID = GetKombinationWMShotID(kombinationName, dtKombination);
-                List<DataRow> toFind = dtKombiDiszi.Select("KombiID = " + iKombinationID.ToString()).ToList();
-                countShots = dbShot.Rows.Count * toFind.Count;
+                List<DataRow> kombinationsDisziplinen = dtKombiDiszi.Select("KombiID = " + iKombinationID.ToString()).ToList();
+                countShots = xmlShots.Rows.Count * kombinationsDisziplinen.Count;
 
-                foreach (DataRow disziplinErgebnis in toFind)
+                foreach (DataRow disziplinErgebnis in kombinationsDisziplinen)
                 {
                     List<DataRow> found = dtDisziplin.Select("ID = " + disziplinErgebnis["DisziID"].ToString()).ToList();
                     DataRow dtDisziplinZeile = dtDisziplin.NewRow();
@@ -407,12 +407,12 @@ namespace ImportOpticScore
                         bool bZehntelWertung = Convert.ToInt16(dtDisziplinZeile["Ring05Zehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["Ring0xZehntel"]) != 0 || Convert.ToInt16(dtDisziplinZeile["RingXXZehntel"]) != 0;
 
                         List<DataRow> verwendeteShooters = new List<DataRow>();
-                        foreach (DataRow dbSchuetze in dbSchuetzen.Rows)
+                        foreach (DataRow xmlSchuetze in xmlSchuetzen.Rows)
                         {
                             bool isUsed = false;
                             foreach (DataRow verwendeterSchuetze in verwendeteShooters)
                             {
-                                if (verwendeterSchuetze["idshooters"].ToString() == dbSchuetze["idshooters"].ToString())
+                                if (verwendeterSchuetze["idshooters"].ToString() == xmlSchuetze["idshooters"].ToString())
                                 {
                                     isUsed = true;
                                 }
@@ -425,9 +425,9 @@ namespace ImportOpticScore
 
                             if (!isUsed)
                             {
-                                verwendeteShooters.Add(dbSchuetze);
+                                verwendeteShooters.Add(xmlSchuetze);
                                 //WMShot Schützen holen anhand des Ausweis-Id-Nummer
-                                DataRow dtSchuetzeZeile = GetWMShotSchuetze(dbSchuetze, dtSchuetzen);
+                                DataRow dtSchuetzeZeile = GetWMShotSchuetze(xmlSchuetze, dtSchuetzen);
                                 EntitySchussSerien schussSerie = new EntitySchussSerien(dtSchuetzeZeile);
                                 schussSerie.DisziID = Convert.ToInt32(dtDisziplinZeile["ID"]);
                                 schussSerie.Anz = Convert.ToInt32(dtDisziplinZeile["RingSerie"]).ToString() + "er";
@@ -435,19 +435,19 @@ namespace ImportOpticScore
                                 double dCountSerie = 0;
                                 double lastScore = 0;
 
-                                List<DataRow> toFind2 = dbShot.Select("shootersid = '" + FilterWert(dbSchuetze["idshooters"]) + "'").ToList();
+                                List<DataRow> schussFolge = xmlShots.Select("shootersid = '" + FilterWert(xmlSchuetze["idshooters"]) + "'").ToList();
 
                                 //Update ProgessBar
                                 UpdateImportAnzeigeObjekt importAnzeigeObjekt = new UpdateImportAnzeigeObjekt();
                                 importAnzeigeObjekt.MinPosition = 0;
-                                importAnzeigeObjekt.MaxPosition = toFind2.Count;
+                                importAnzeigeObjekt.MaxPosition = schussFolge.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
                                 importAnzeigeObjekt.PositionGesamt = positionGesamt++;
                                 importAnzeigeObjekt.Name = "Import Serien..";
 
-                                foreach (DataRow dbShotZeile in toFind2)
+                                foreach (DataRow xmlShotZeile in schussFolge)
                                 {
-                                    OpticScoreShot oOptShot = new OpticScoreShot(dbShotZeile);
+                                    OpticScoreShot oOptShot = new OpticScoreShot(xmlShotZeile);
                                     importAnzeigeObjekt.Description = $"{dtSchuetzeZeile["Name"]?.ToString() } - {oOptShot.dec} - {oOptShot.teiler}";
                                     importAnzeigeObjekt.Position++;
                                     importAnzeigeObjekt.PositionGesamt = positionGesamt++;
@@ -493,10 +493,10 @@ namespace ImportOpticScore
                                         {
                                             double dValue = Math.Abs(oOptShot.dec);
                                             Int64 iRingWert = (Int64)dValue;
-                                            double dZehner = Math.Round(dValue - iRingWert, 1);
-                                            schussSerie.Ergebnis += dZehner * 10;
-                                            dCountSerie += dZehner * 10;
-                                            lastScore = dZehner * 10;
+                                            double dZehntel = Math.Round(dValue - iRingWert, 1);
+                                            schussSerie.Ergebnis += dZehntel * 10;
+                                            dCountSerie += dZehntel * 10;
+                                            lastScore = dZehntel * 10;
                                         }
 
 
@@ -504,10 +504,10 @@ namespace ImportOpticScore
                                         {
                                             double dValue = Math.Abs(oOptShot.dec);
                                             Int64 iRingWert = (Int64)dValue;
-                                            double dZehner = Math.Round(dValue - iRingWert, 1);
-                                            schussSerie.Ergebnis += iRingWert + dZehner * 10;
-                                            dCountSerie += iRingWert + dZehner * 10;
-                                            lastScore = iRingWert + dZehner * 10;
+                                            double dZehntel = Math.Round(dValue - iRingWert, 1);
+                                            schussSerie.Ergebnis += iRingWert + dZehntel * 10;
+                                            dCountSerie += iRingWert + dZehntel * 10;
+                                            lastScore = iRingWert + dZehntel * 10;
                                         }
 
 
@@ -585,19 +585,19 @@ namespace ImportOpticScore
                         }
 
                         List<DataRow> verwendeteShooters = new List<DataRow>();
-                        foreach (DataRow dbSchuetze in dbSchuetzen.Rows)
+                        foreach (DataRow xmlSchuetze in xmlSchuetzen.Rows)
                         {
                             bool isUsed = false;
                             foreach (DataRow verwendeterSchuetze in verwendeteShooters)
                             {
-                                if (verwendeterSchuetze["idshooters"].ToString() == dbSchuetze["idshooters"].ToString())
+                                if (verwendeterSchuetze["idshooters"].ToString() == xmlSchuetze["idshooters"].ToString())
                                 {
                                     isUsed = true;
                                 }
                             }
 
                             //WMShot Schützen holen anhand des Ausweis-Id-Nummer
-                            DataRow dtSchuetzeZeile = GetWMShotSchuetze(dbSchuetze, dtSchuetzen);
+                            DataRow dtSchuetzeZeile = GetWMShotSchuetze(xmlSchuetze, dtSchuetzen);
 
                             if (bDemoVersion & verwendeteShooters.Count >= 7)
                             {
@@ -606,20 +606,20 @@ namespace ImportOpticScore
 
                             if (!isUsed)
                             {
-                                verwendeteShooters.Add(dbSchuetze);
+                                verwendeteShooters.Add(xmlSchuetze);
 
-                                List<DataRow> toFind2 = dbShot.Select("shootersid = '" + FilterWert(dbSchuetze["idshooters"]) + "'").ToList();
+                                List<DataRow> schussFolge = xmlShots.Select("shootersid = '" + FilterWert(xmlSchuetze["idshooters"]) + "'").ToList();
 
                                 //Update ProgessBar
                                 UpdateImportAnzeigeObjekt importAnzeigeObjekt = new UpdateImportAnzeigeObjekt();
                                 importAnzeigeObjekt.MinPosition = 0;
-                                importAnzeigeObjekt.MaxPosition = toFind2.Count;
+                                importAnzeigeObjekt.MaxPosition = schussFolge.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
                                 importAnzeigeObjekt.Name = "Import Teiler...";
 
-                                foreach (DataRow dbShotZeile in toFind2)
+                                foreach (DataRow xmlShotZeile in schussFolge)
                                 {
-                                    OpticScoreShot oOptShot = new OpticScoreShot(dbShotZeile);
+                                    OpticScoreShot oOptShot = new OpticScoreShot(xmlShotZeile);
 
                                     importAnzeigeObjekt.Description = $"{dtSchuetzeZeile["Name"]?.ToString() } - {oOptShot.dec} - {oOptShot.teiler}";
                                     importAnzeigeObjekt.Position++;
@@ -662,12 +662,12 @@ namespace ImportOpticScore
                         }
 
                         List<DataRow> verwendeteShooters = new List<DataRow>();
-                        foreach (DataRow dbSchuetze in dbSchuetzen.Rows)
+                        foreach (DataRow xmlSchuetze in xmlSchuetzen.Rows)
                         {
                             bool isUsed = false;
                             foreach (DataRow verwendeterSchuetze in verwendeteShooters)
                             {
-                                if (verwendeterSchuetze["idshooters"].ToString() == dbSchuetze["idshooters"].ToString())
+                                if (verwendeterSchuetze["idshooters"].ToString() == xmlSchuetze["idshooters"].ToString())
                                 {
                                     isUsed = true;
                                 }
@@ -676,26 +676,26 @@ namespace ImportOpticScore
                             if (!isUsed)
                             {
                                 //WMShot Schützen holen anhand des Ausweis-Id-Nummer
-                                verwendeteShooters.Add(dbSchuetze);
-                                DataRow dtSchuetzeZeile = GetWMShotSchuetze(dbSchuetze, dtSchuetzen);
+                                verwendeteShooters.Add(xmlSchuetze);
+                                DataRow dtSchuetzeZeile = GetWMShotSchuetze(xmlSchuetze, dtSchuetzen);
                                 EntitySchuss schuss = new EntitySchuss(dtSchuetzeZeile);
                                 schuss.DisziId = Convert.ToInt32(dtDisziplinZeile["ID"]);
                                 schuss.Art = "RT";
                                 int iZaehler = 0;
                                 double dSumme = 0;
                                 double dMin = 9999;
-                                List<DataRow> toFind2 = dbShot.Select("shootersid = '" + FilterWert(dbSchuetze["idshooters"]) + "'").ToList();
+                                List<DataRow> schussFolge = xmlShots.Select("shootersid = '" + FilterWert(xmlSchuetze["idshooters"]) + "'").ToList();
 
                                 //Update ProgessBar
                                 UpdateImportAnzeigeObjekt importAnzeigeObjekt = new UpdateImportAnzeigeObjekt();
                                 importAnzeigeObjekt.MinPosition = 0;
-                                importAnzeigeObjekt.MaxPosition = toFind2.Count;
+                                importAnzeigeObjekt.MaxPosition = schussFolge.Count;
                                 importAnzeigeObjekt.MaxPositionGesamt = countShots;
                                 importAnzeigeObjekt.Name = "Import DSB-Wertung...";
 
-                                foreach (DataRow dbShotZeile in toFind2)
+                                foreach (DataRow xmlShotZeile in schussFolge)
                                 {
-                                    OpticScoreShot oOptShot = new OpticScoreShot(dbShotZeile);
+                                    OpticScoreShot oOptShot = new OpticScoreShot(xmlShotZeile);
 
                                     importAnzeigeObjekt.Description = $"Schütze: {dtSchuetzeZeile["Name"]?.ToString() } - {oOptShot.dec} - {oOptShot.teiler}";
                                     importAnzeigeObjekt.Position++;
