@@ -24,7 +24,7 @@ namespace ImportOpticScore
         public BLOpticScoreFlex(IImportView view, string sWMshotWettkampfDatei, string sXMLDatei)
         {
             //Current Registry
-            keyWMShotAnzeige = Registry.CurrentUser.OpenSubKey("SOFTWARE\\\\VB and VBA Program Settings\\WM-Shot-40\\Daten", true);
+            keyWMShotAnzeige = Registry.CurrentUser.OpenSubKey("SOFTWARE\\VB and VBA Program Settings\\WM-Shot-40\\Daten", true);
 
             sWettkampfDatei = sWMshotWettkampfDatei;
             sOpticScoreDatei = sXMLDatei;

@@ -36,7 +36,7 @@ namespace ImportOpticScore.Tests
                 File.Copy(datei, Path.Combine(ordner, Path.GetFileName(datei)));
             }
             // Derselbe Schlüsselname wie in den BL-Klassen: Mono hält je Schreibweise des Namens eigene, einmal gelesene Werte
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\\VB and VBA Program Settings\WM-Shot-40\Daten"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\VB and VBA Program Settings\WM-Shot-40\Daten"))
             {
                 key.SetValue("Gesamtdatenbank", Path.Combine(ordner, "Gesamtdatenbank.mdb"));
                 key.SetValue("AnzeigeNachVorname", anzeigeNachVorname);

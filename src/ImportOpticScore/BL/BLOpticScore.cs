@@ -24,7 +24,7 @@ namespace ImportOpticScore
         public BLOpticScore(IImportView view, String sWMshotWettkampfDatei, String sXMLDatei)
         {
             // Key für die Anzeige in der WM-Shot Oberfläche
-            keyWMShotAnzeige = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\\VB and VBA Program Settings\WM-Shot-40\Daten", true);
+            keyWMShotAnzeige = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\VB and VBA Program Settings\WM-Shot-40\Daten", true);
 
             sWettkampfDatei = sWMshotWettkampfDatei;
             sOpticScoreDatei = sXMLDatei;
