@@ -89,20 +89,20 @@ namespace ImportOpticScore
                 List<EntitySchuetze> importSchuetzen = new List<EntitySchuetze>();
                 foreach (DataRow xmlSchuetze in ds.Tables["shooter"].Rows)
                 {
-                    EntitySchuetze oISASchuetze = new EntitySchuetze();
-                    oISASchuetze.Vorname = xmlSchuetze["firstname"].ToString();
-                    oISASchuetze.Nachname = xmlSchuetze["lastname"].ToString();
-                    oISASchuetze.Startnummer = xmlSchuetze["idShooters"].ToString();
-                    oISASchuetze.DISAG_Vereinsname = xmlSchuetze["clubsname"].ToString();
-                    oISASchuetze.AusweisNr = xmlSchuetze["identification"].ToString();
-                    if (string.IsNullOrEmpty(oISASchuetze.AusweisNr))
+                    EntitySchuetze oDISAGSchuetze = new EntitySchuetze();
+                    oDISAGSchuetze.Vorname = xmlSchuetze["firstname"].ToString();
+                    oDISAGSchuetze.Nachname = xmlSchuetze["lastname"].ToString();
+                    oDISAGSchuetze.Startnummer = xmlSchuetze["idShooters"].ToString();
+                    oDISAGSchuetze.DISAG_Vereinsname = xmlSchuetze["clubsname"].ToString();
+                    oDISAGSchuetze.AusweisNr = xmlSchuetze["identification"].ToString();
+                    if (string.IsNullOrEmpty(oDISAGSchuetze.AusweisNr))
                     {
-                        oISASchuetze.AusweisNr = xmlSchuetze["idShooters"].ToString();
+                        oDISAGSchuetze.AusweisNr = xmlSchuetze["idShooters"].ToString();
                     }
 
-                    if (importSchuetzen.Where(i => i.Startnummer == oISASchuetze.Startnummer).ToList().Count == 0)
+                    if (importSchuetzen.Where(i => i.Startnummer == oDISAGSchuetze.Startnummer).ToList().Count == 0)
                     {
-                        importSchuetzen.Add(oISASchuetze);
+                        importSchuetzen.Add(oDISAGSchuetze);
                         if (bDemoVersion && importSchuetzen.Count >= 7)
                         {
                             MessageBox.Show("Demo-Version: Es werden nur die ersten 7 Schützen importiert", "Hinweis", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -122,16 +122,16 @@ namespace ImportOpticScore
                 UpdateImportAnzeigeObjekt importAnzeigeObjekt = new UpdateImportAnzeigeObjekt();
 
                 //neue Schützen einlesen
-                foreach (EntitySchuetze sDISAGSchuetze in importSchuetzen)
+                foreach (EntitySchuetze oDISAGSchuetze in importSchuetzen)
                 {
-                    if (schuetzen.Select("AusweisNr = '" + FilterWert(sDISAGSchuetze.AusweisNr) + "'").ToList().Count == 0)
+                    if (schuetzen.Select("AusweisNr = '" + FilterWert(oDISAGSchuetze.AusweisNr) + "'").ToList().Count == 0)
                     {
                         System.Int64 lVereinsId = 0;
                         Int32 bVerein = 0;
 
-                        if (!string.IsNullOrEmpty(sDISAGSchuetze.DISAG_Vereinsname))
+                        if (!string.IsNullOrEmpty(oDISAGSchuetze.DISAG_Vereinsname))
                         {
-                            List<DataRow> foundVerein = vereine.Select("Name = '" + FilterWert(sDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
+                            List<DataRow> foundVerein = vereine.Select("Name = '" + FilterWert(oDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
                             if (foundVerein.Count > 0)
                             {
                                 lVereinsId = Convert.ToInt32(foundVerein[0]["ID"]);
@@ -141,13 +141,13 @@ namespace ImportOpticScore
                             {
                                 //Verein in WMShot-Vereinstabelle neu anlegen
                                 DataRow vereinsZeile = vereine.NewRow();
-                                vereinsZeile["Name"] = sDISAGSchuetze.DISAG_Vereinsname;
-                                vereinsZeile["Kurzname"] = sDISAGSchuetze.DISAG_Vereinsname;
+                                vereinsZeile["Name"] = oDISAGSchuetze.DISAG_Vereinsname;
+                                vereinsZeile["Kurzname"] = oDISAGSchuetze.DISAG_Vereinsname;
 
                                 vereine.Rows.Add(vereinsZeile);
                                 OleDBAdapterVereine.Update(vereine);
                                 OleDBAdapterVereine = dbZugriff.WettkampfTabelle("Verein", out vereine);
-                                List<DataRow> foundNeuerVerein = vereine.Select("Name = '" + FilterWert(sDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
+                                List<DataRow> foundNeuerVerein = vereine.Select("Name = '" + FilterWert(oDISAGSchuetze.DISAG_Vereinsname) + "'").ToList();
 
                                 if (foundNeuerVerein.Count > 0)
                                 {
@@ -159,7 +159,7 @@ namespace ImportOpticScore
                         else
                         {
                             //Verein aus Schützengesamtdatenbank anhand des Ausweisnummer suchen
-                            List<DataRow> foundSchuetze = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(sDISAGSchuetze.AusweisNr) + "'").ToList();
+                            List<DataRow> foundSchuetze = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(oDISAGSchuetze.AusweisNr) + "'").ToList();
                             if (foundSchuetze.Count > 0)
                             {
                                 //Verein ist in Gesamtvereinstabelle vorhanden; nach VereintsID suchen und Zeile aus Gesamtdatenbank holen
@@ -199,7 +199,7 @@ namespace ImportOpticScore
 
                         //add new shooter to wmshot database
                         EntitySchuetze wmShotSchuetze = new EntitySchuetze();
-                        List<DataRow> foundGesamtSchuetze = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(sDISAGSchuetze.AusweisNr) + "'").ToList();
+                        List<DataRow> foundGesamtSchuetze = gesamtSchuetzen.Select("AusweisNr = '" + FilterWert(oDISAGSchuetze.AusweisNr) + "'").ToList();
                         if (foundGesamtSchuetze.Count > 0)
                         { 
                             //Schützen aus Gesamtdatenbank Schützenanlegen
@@ -240,28 +240,28 @@ namespace ImportOpticScore
                             //Opticscore-daten einlesen
                             wmShotSchuetze.Startnummer = NeuStartnummerWettkampf(schuetzen);
                             wmShotSchuetze.Name = "";
-                            wmShotSchuetze.Nachname = sDISAGSchuetze.Nachname;
-                            wmShotSchuetze.Vorname = sDISAGSchuetze.Vorname;
+                            wmShotSchuetze.Nachname = oDISAGSchuetze.Nachname;
+                            wmShotSchuetze.Vorname = oDISAGSchuetze.Vorname;
 
                             if (keyWMShotAnzeige.GetValue("AnzeigeNachVorname") == null ||
                               keyWMShotAnzeige.GetValue("AnzeigeNachVorname").ToString() == "" ||
                               keyWMShotAnzeige.GetValue("AnzeigeNachVorname").ToString() == "0")
                             {
-                                wmShotSchuetze.Name = sDISAGSchuetze.Nachname + sTrennzeichen + sDISAGSchuetze.Vorname;
+                                wmShotSchuetze.Name = oDISAGSchuetze.Nachname + sTrennzeichen + oDISAGSchuetze.Vorname;
                             }
                             else
                             {
-                                wmShotSchuetze.Name = sDISAGSchuetze.Vorname + sTrennzeichen + sDISAGSchuetze.Nachname;
+                                wmShotSchuetze.Name = oDISAGSchuetze.Vorname + sTrennzeichen + oDISAGSchuetze.Nachname;
                             }
 
 
-                            if (!string.IsNullOrEmpty(sDISAGSchuetze.AusweisNr))
+                            if (!string.IsNullOrEmpty(oDISAGSchuetze.AusweisNr))
                             {
-                                wmShotSchuetze.AusweisNr = sDISAGSchuetze.AusweisNr;
+                                wmShotSchuetze.AusweisNr = oDISAGSchuetze.AusweisNr;
                             }
                             else
                             {
-                                wmShotSchuetze.AusweisNr = sDISAGSchuetze.Startnummer;
+                                wmShotSchuetze.AusweisNr = oDISAGSchuetze.Startnummer;
                             }
                             wmShotSchuetze.VereinsID = Convert.ToInt32(lVereinsId);
                             wmShotSchuetze.bVerein = Convert.ToInt16(bVerein);
