@@ -11,9 +11,9 @@ namespace WM_Utils
         public static string Lesen(string schluessel)
         {
             key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\WM_ImportOpticScore");
-            string str2 = key.GetValue(schluessel, "").ToString();
+            string wert = key.GetValue(schluessel, "").ToString();
             key.Close();
-            return str2;
+            return wert;
         }
 
         public static void Schreiben(string schluessel, string value)
