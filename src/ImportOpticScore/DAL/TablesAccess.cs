@@ -18,6 +18,7 @@ namespace ImportOpticScore.DAL
 
         public void WettkampfOeffnen(string sWettkampf)
         {
+            _connect?.Close();
             _connect = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + sWettkampf);
             _connect.Open();
         }
@@ -35,9 +36,14 @@ namespace ImportOpticScore.DAL
             OleDbCommandBuilder builder = new OleDbCommandBuilder(dataAdapter);
 
             dataTable = new DataTable();
-            dataAdapter.Fill(dataTable);
-
-            WettkampfSchliessen();
+            try
+            {
+                dataAdapter.Fill(dataTable);
+            }
+            finally
+            {
+                WettkampfSchliessen();
+            }
             return dataAdapter;
 
         }
@@ -50,9 +56,14 @@ namespace ImportOpticScore.DAL
             OleDbCommandBuilder builder = new OleDbCommandBuilder(dataAdapter);
 
             dataTable = new DataTable();
-            dataAdapter.Fill(dataTable);
-
-            WettkampfSchliessen();
+            try
+            {
+                dataAdapter.Fill(dataTable);
+            }
+            finally
+            {
+                WettkampfSchliessen();
+            }
             return dataAdapter;
 
         }
@@ -66,9 +77,14 @@ namespace ImportOpticScore.DAL
             OleDbCommandBuilder builder = new OleDbCommandBuilder(dataAdapter);
 
             dataTable = new DataTable();
-            dataAdapter.Fill(dataTable);
-
-            WettkampfSchliessen();
+            try
+            {
+                dataAdapter.Fill(dataTable);
+            }
+            finally
+            {
+                WettkampfSchliessen();
+            }
             return dataAdapter;
 
         }
