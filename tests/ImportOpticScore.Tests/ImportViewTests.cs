@@ -47,6 +47,13 @@ namespace ImportOpticScore.Tests
                 Assert.Equal(System.DBNull.Value, schuetzen[3]["Strasse"]);
                 // Die Anzeige nennt jeden Schützen
                 Assert.Equal(new[] { "Huber, Anna", "Mustermann, Max", "Musterfrau, Erika", "Neu, Tom", "" }, anzeige);
+
+                // Ein Apostroph im Vereinsnamen
+                wettkampf.Schuetze("15", "Lena", "Klein", "SV Tell's Erben", "2004");
+                wettkampf.Importieren("btnSchuetzenImportieren");
+
+                Assert.Equal("SV Tell's Erben", wettkampf.Tabelle("Verein", "ID = 4")[0]["Name"]);
+                Assert.Equal(4, wettkampf.Tabelle("Schützen", "AusweisNr = '2004'")[0]["VereinsID"]);
             }
         }
 

@@ -115,7 +115,7 @@ namespace ImportOpticScore
                 UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
                 foreach (EntitySchuetze schuetze in importSchuetzen)
                 {
-                    if ((from schuetzenRow in dtSchuetzen.Select("AusweisNr = '" + schuetze.AusweisNr + "'") select schuetzenRow).ToList().Count == 0)
+                    if ((from schuetzenRow in dtSchuetzen.Select("AusweisNr = '" + schuetze.AusweisNr.Replace("'", "''") + "'") select schuetzenRow).ToList().Count == 0)
                     {
                         Int64 vereinsID = 0;
                         int vereinZugeordnet = 0;
@@ -123,7 +123,7 @@ namespace ImportOpticScore
                         if (!string.IsNullOrEmpty(schuetze.DISAG_Vereinsname))
                         {
                             // Verein in der aktuellen Wettkampfdatei suchen
-                            List<DataRow> vereine = (from vereinRow in dtVerein.Select("Name = '" + schuetze.DISAG_Vereinsname + "'") select vereinRow).ToList();
+                            List<DataRow> vereine = (from vereinRow in dtVerein.Select("Name = '" + schuetze.DISAG_Vereinsname.Replace("'", "''") + "'") select vereinRow).ToList();
                             if (vereine.Count > 0)
                             {
                                 // Verein exisitiert in der Wettkampfdatenbank -> ID ermitteln
@@ -142,7 +142,7 @@ namespace ImportOpticScore
                                 dsVerein = dbZugriff.WettkampfTabelle("Verein", out dtVerein);
 
                                 // Den eben nagelegten Verein in der Verein-Tabelle suchen und seine ID vergeben
-                                vereine = (from vereinRow in dtVerein.Select("Name = '" + schuetze.DISAG_Vereinsname + "'") select vereinRow).ToList();
+                                vereine = (from vereinRow in dtVerein.Select("Name = '" + schuetze.DISAG_Vereinsname.Replace("'", "''") + "'") select vereinRow).ToList();
                                 if (vereine.Count > 0)
                                 {
                                     vereinsID = Convert.ToInt32(vereine[0]["ID"]);
@@ -153,7 +153,7 @@ namespace ImportOpticScore
                         else
                         {
                             // Im Schützendatensatz ist kein Verein zugeordnert, Zuordnung seiner Vereinsinhalte von der WM-Shot Gesamtschützendatenbank abholen
-                            List<DataRow> gesamtSchuetzenListe = (from vereinRow in dtSchuetzenGesamt.Select("AusweisNr = '" + schuetze.AusweisNr + "'") select vereinRow).ToList();
+                            List<DataRow> gesamtSchuetzenListe = (from vereinRow in dtSchuetzenGesamt.Select("AusweisNr = '" + schuetze.AusweisNr.Replace("'", "''") + "'") select vereinRow).ToList();
                             if (gesamtSchuetzenListe.Count > 0)
                             {
                                 long VereinsIDSchuetzenGesamt = Convert.ToInt64(gesamtSchuetzenListe[0]["VereinsID"]);
@@ -162,7 +162,7 @@ namespace ImportOpticScore
                                 {
                                     // Vereinsinhalt aus Gesamtschützendatenbank gefunden
                                     // Nun muss gecheckt werden ob der Verein im Wettkampf bereits einfestellt ist
-                                    List<DataRow> vereine = (from vereinRow in dtVerein.Select("Name = '" + gesamtVereinsListe[0]["Name"] + "'") select vereinRow).ToList();
+                                    List<DataRow> vereine = (from vereinRow in dtVerein.Select("Name = '" + gesamtVereinsListe[0]["Name"].ToString().Replace("'", "''") + "'") select vereinRow).ToList();
                                     if (vereine.Count > 0)
                                     {
                                         // Verein ist im Wettkampf einfestellt, also wird seine ID genutzt.
@@ -181,7 +181,7 @@ namespace ImportOpticScore
                                         dsVerein = dbZugriff.WettkampfTabelle("Verein", out dtVerein);
 
                                         // Den eben nagelegten Verein in der Verein-Tabelle suchen und seine ID vergeben
-                                        vereine = (from vereinRow in dtVerein.Select("Name = '" + gesamtVereinsListe[0]["Name"] + "'") select vereinRow).ToList();
+                                        vereine = (from vereinRow in dtVerein.Select("Name = '" + gesamtVereinsListe[0]["Name"].ToString().Replace("'", "''") + "'") select vereinRow).ToList();
                                         if (vereine.Count > 0)
                                         {
                                             vereinsID = Convert.ToInt32(vereine[0]["ID"]);
@@ -197,7 +197,7 @@ namespace ImportOpticScore
 
 
                         // Schauen ob der Schütze in der WM-Shot Gesamtdatenbank vorhanden ist
-                        List<DataRow> gesamtSchuetzen = (from schuetzenRow in dtSchuetzenGesamt.Select("AusweisNr = '" + schuetze.AusweisNr + "'") select schuetzenRow).ToList();
+                        List<DataRow> gesamtSchuetzen = (from schuetzenRow in dtSchuetzenGesamt.Select("AusweisNr = '" + schuetze.AusweisNr.Replace("'", "''") + "'") select schuetzenRow).ToList();
                         if (gesamtSchuetzen.Count > 0)
                         {
                             // Der Schütze kommt aus der WM-Shot Gesamtdatenbank
@@ -467,7 +467,7 @@ namespace ImportOpticScore
                                 int anzSchussSerie = 0;
                                 double dblSerieErgebnis = 0.0;
                                 double dblFolgeSumme = 0.0;
-                                List<DataRow> listSchussFolge = (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString() + "'") select schuesse).ToList();
+                                List<DataRow> listSchussFolge = (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString().Replace("'", "''") + "'") select schuesse).ToList();
 
                                 // Progressbarobjekt
                                 UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
@@ -638,7 +638,7 @@ namespace ImportOpticScore
                                     listShooterIDs.Add(isagShooter);
 
                                     List<DataRow> listSchussFolge =
-                                        (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString() + "'") select schuesse).ToList();
+                                        (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString().Replace("'", "''") + "'") select schuesse).ToList();
 
                                     // Progressbarobjekt
                                     UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
@@ -719,7 +719,7 @@ namespace ImportOpticScore
                                 double dblTeilerMin = 9999;
 
                                 List<DataRow> listSchussFolge =
-                                    (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString() + "'") select schuesse).ToList();
+                                    (from schuesse in dtXMLShot.Select("shootersid = '" + isagShooter["idshooters"].ToString().Replace("'", "''") + "'") select schuesse).ToList();
 
                                 // Progressbarobjekt
                                 UpdateImportAnzeigeObjekt updateObj = new UpdateImportAnzeigeObjekt();
@@ -914,11 +914,11 @@ namespace ImportOpticScore
             String where = "";
             if (!string.IsNullOrEmpty(schuetze["identification"].ToString()))
             {
-                where = "AusweisNr = '" + schuetze["identification"].ToString() + "'";
+                where = "AusweisNr = '" + schuetze["identification"].ToString().Replace("'", "''") + "'";
             }
             else
             {
-                where = "AusweisNr = '" + schuetze["idShooters"].ToString() + "'";
+                where = "AusweisNr = '" + schuetze["idShooters"].ToString().Replace("'", "''") + "'";
             }
             
             List<DataRow> listschuetzen = (from komboRows in dtSchuetzen.Select(@where) select komboRows).ToList();
