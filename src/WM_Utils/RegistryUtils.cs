@@ -10,17 +10,21 @@ namespace WM_Utils
         private static RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\WM_ImportOpticScore");
         public static string Lesen(string schluessel)
         {
-            key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\WM_ImportOpticScore");
-            string wert = key.GetValue(schluessel, "").ToString();
             key.Close();
-            return wert;
+            using (key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\WM_ImportOpticScore"))
+            {
+                string wert = key.GetValue(schluessel, "").ToString();
+                return wert;
+            }
         }
 
         public static void Schreiben(string schluessel, string value)
         {
-            key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\WM_ImportOpticScore", true);
-            key.SetValue(schluessel, value);
             key.Close();
+            using (key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\WM_ImportOpticScore", true))
+            {
+                key.SetValue(schluessel, value);
+            }
         }
 
         private static string LesenLizenz()
